@@ -801,8 +801,8 @@ namespace QuadaRo.Domain.OX.Managed
         private void CheckPropertyName(string propertyName)
         {
             //Check the propertyName
-            if (TypeDescriptor.GetProperties(this)[propertyName] == null
-                && propertyName != null)
+            if (propertyName != null
+                && TypeDescriptor.GetProperties(this)[propertyName] == null)
             {
                 throw new InvalidOperationException(
                     String.Format("The property with the propertyName '{0}' doesn't exist.", propertyName));
@@ -962,9 +962,9 @@ namespace QuadaRo.Domain.OX.Managed
                 return false;
             }
 
-            // Values are compared with the == operator as typed for T, which for string means
-            // comparing the text.
-            return ((Value == price.Value) && (Enable == price.Enable));
+            // Values are compared with their own Equals, which for string means comparing the
+            // text.
+            return (object.Equals(Value, price.Value) && (Enable == price.Enable));
         }
     }
     /// <summary>
@@ -1379,10 +1379,11 @@ namespace QuadaRo.Domain.OX.Managed
 
             try
             {
-                // A duplicate key keeps the existing item, but OnAddNew and Count are still raised
-                // below with the rejected value.
-                if (!_data.ContainsKey(key))
-                    _data.Add(key, value);
+                // A duplicate key keeps the existing item and, like a failed insert, raises
+                // nothing.
+                if (_data.ContainsKey(key))
+                    return;
+                _data.Add(key, value);
             }
             catch (Exception)
             {
@@ -1415,7 +1416,7 @@ namespace QuadaRo.Domain.OX.Managed
         /// </summary>
         public void Remove(string key)
         {
-            bool isNull = !HasValue;
+            bool hadValue = HasValue;
             try
             {
                 // Removing a missing key is not an error for Dictionary; Count is still raised.
@@ -1429,7 +1430,7 @@ namespace QuadaRo.Domain.OX.Managed
             {
                 RaisePropertyChanged("Count");
             }
-            if (isNull && !_listUpdate) RaisePropertyChanged("HasValue");
+            if (hadValue && !HasValue && !_listUpdate) RaisePropertyChanged("HasValue");
         }
         /// <summary>
         /// remove and release all resources contained in the collection

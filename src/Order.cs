@@ -329,8 +329,8 @@ namespace QuadaRo.Domain.OX.Managed
             _postMarketHoursOrder = new SimpleValueProperty<int>("PostMarketHoursOrder");
             _postMarketHoursOrder.PropertyChanged += OnPropertyChanged;
 
-            // This one property is not subscribed, so changes to it raise no notice on the order.
             _canSupportPostMarketForSTIB = new SimpleValueProperty<short>("CanSupportPostMarketForSTIB");
+            _canSupportPostMarketForSTIB.PropertyChanged += OnPropertyChanged;
 
             // Batch mode starts off, so notices flow as soon as the order is built.
             _batchUpdate         = false;
