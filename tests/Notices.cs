@@ -40,9 +40,21 @@ namespace QuadaRo.Domain.OX.Managed.Tests
             value.SetValue(field, Sample(value.PropertyType, name));
         }
 
-        public static void SetEnable(Model field)
+        /// <summary>
+        /// Sets each field's Enable, then its value, and gives the names the model raised for each.
+        /// </summary>
+        public static List<(string Name, List<string> Raised)> RaisedByEachField(Model model)
         {
-            field.GetType().GetProperty("Enable").SetValue(field, true);
+            List<(string Name, List<string> Raised)> raised = new List<(string Name, List<string> Raised)>();
+            List<string> names = Record(model);
+            foreach ((string name, Model field) in Fields(model))
+            {
+                names.Clear();
+                field.GetType().GetProperty("Enable").SetValue(field, true);
+                SetValue(field, name);
+                raised.Add((name, names.ToList()));
+            }
+            return raised;
         }
 
         /// <summary>

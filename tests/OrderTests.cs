@@ -38,18 +38,14 @@ namespace QuadaRo.Domain.OX.Managed.Tests
         public void EachFieldChangeIsRaisedOnTheOrderUnderTheFieldName()
         {
             Order order = new Order();
-            List<string> names = Notices.Record(order);
 
-            foreach ((string name, Model field) in Notices.Fields(order))
+            foreach ((string name, List<string> raised) in Notices.RaisedByEachField(order))
             {
-                names.Clear();
-                Notices.SetEnable(field);
-                Notices.SetValue(field, name);
-                Assert.NotEmpty(names);
-                Assert.All(names, raised => Assert.Equal(name, raised));
+                Assert.NotEmpty(raised);
+                Assert.All(raised, n => Assert.Equal(name, n));
             }
 
-            names.Clear();
+            List<string> names = Notices.Record(order);
             order.Symbol.SymbolName.Value = "IBM";
             order.LimitPrice.Value.Value = 3;
             Assert.Equal(new[] { "Symbol", "LimitPrice" }, names);
@@ -173,17 +169,13 @@ namespace QuadaRo.Domain.OX.Managed.Tests
         public void OrderLegRaisesValueChangesUnderFieldNamesAndResets()
         {
             OrderLeg leg = new OrderLeg();
-            List<string> names = Notices.Record(leg);
 
-            foreach ((string name, Model field) in Notices.Fields(leg))
+            foreach ((string name, List<string> raised) in Notices.RaisedByEachField(leg))
             {
-                names.Clear();
-                Notices.SetEnable(field);
-                Notices.SetValue(field, name);
-                Assert.Equal(new[] { name }, names);
+                Assert.Equal(new[] { name }, raised);
             }
 
-            names.Clear();
+            List<string> names = Notices.Record(leg);
             leg.Reset();
             Assert.Empty(names);
             Assert.All(Notices.Fields(leg), f => Assert.False((bool)f.Field.GetType().GetProperty("HasValue").GetValue(f.Field)));

@@ -22,17 +22,13 @@ namespace QuadaRo.Domain.OX.Managed.Tests
             Assert.Equal(1.0, (double)symbol.SymbolWinningFactor);
             Assert.Equal(1.0, (double)symbol.SymbolLoosingFactor);
             Assert.Equal(1.0, (double)symbol.MinimumPriceIncrement);
-            List<string> names = Notices.Record(symbol);
 
-            foreach ((string name, Model field) in Notices.Fields(symbol))
+            foreach ((string name, List<string> raised) in Notices.RaisedByEachField(symbol))
             {
-                names.Clear();
-                Notices.SetEnable(field);
-                Notices.SetValue(field, name);
-                Assert.Equal(new[] { name }, names);
+                Assert.Equal(new[] { name }, raised);
             }
 
-            names.Clear();
+            List<string> names = Notices.Record(symbol);
             symbol.Reset();
             Assert.Empty(names);
             Assert.False(symbol.MinLot.HasValue || symbol.SymbolName.HasValue);
