@@ -92,9 +92,9 @@ namespace QuadaRo.Domain.OX.Managed
         /// </summary>
         public void ResetAll()
         {
-            _symbol.Reset();
-            _description.Reset();
-            _exchange.Reset();
+            Symbol.Reset();
+            Description.Reset();
+            Exchange.Reset();
         }
         #endregion
     }
@@ -185,9 +185,9 @@ namespace QuadaRo.Domain.OX.Managed
         public void ResetAll()
         {
             //call each object's Reset() method to reset
-            _accountId.Reset();
-            _alias.Reset();
-            _showAlias.Reset();
+            Account.Reset();
+            Alias.Reset();
+            CanShowAlias.Reset();
         }
         #endregion
     }

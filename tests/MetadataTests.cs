@@ -24,6 +24,8 @@ namespace QuadaRo.Domain.OX.Managed.Tests
 
             info.ResetAll();
             Assert.False(info.Symbol.HasValue || info.Description.HasValue || info.Exchange.HasValue);
+            other.ResetAll();
+            Assert.False(other.Symbol.HasValue);
         }
 
         [Fact]
@@ -45,6 +47,8 @@ namespace QuadaRo.Domain.OX.Managed.Tests
 
             info.ResetAll();
             Assert.False(info.Account.HasValue || info.Alias.HasValue || info.CanShowAlias.HasValue);
+            other.ResetAll();
+            Assert.False(other.Account.HasValue);
         }
 
         [Fact]

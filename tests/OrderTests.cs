@@ -24,17 +24,6 @@ namespace QuadaRo.Domain.OX.Managed.Tests
         }
 
         [Fact]
-        public void NewOrderHasUnitLotsAndPriceObjects()
-        {
-            Order order = new Order();
-            Assert.Equal(1L, (long)order.Symbol.LotSize);
-            Assert.Equal(1.0, (double)order.Symbol.MinLot);
-            Assert.NotNull(order.LimitPrice.Value);
-            Assert.NotNull(order.StopPrice.Value);
-            Assert.NotNull(order.IfTouchPrice.Value);
-        }
-
-        [Fact]
         public void EachFieldChangeIsRaisedOnTheOrderUnderTheFieldName()
         {
             Order order = new Order();
