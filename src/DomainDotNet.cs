@@ -79,7 +79,7 @@ namespace QuadaRo.Domain.OX.Managed
         {
             SymbolInfo si = obj as SymbolInfo;
             if (si != null)
-                return _symbol.Value.CompareTo((string)si.Symbol);
+                return string.Compare(Symbol.Value, (string)si.Symbol);
             
             // A non-SymbolInfo argument, including null, always sorts as less than this one.
             return -1;
@@ -172,7 +172,7 @@ namespace QuadaRo.Domain.OX.Managed
         {
             AccountInfo ai = obj as AccountInfo;
             if (ai != null)
-                return _accountId.Value.CompareTo((string)ai.Account);
+                return string.Compare(Account.Value, (string)ai.Account);
 
             return -1;
         }
@@ -275,7 +275,7 @@ namespace QuadaRo.Domain.OX.Managed
                 // This is an equality test only, not an ordering. It returns 0 when both the
                 // customer id and the IsSim property (value and Enable) match, and 1 otherwise, so
                 // sorting with it gives no stable order.
-                return ((CustomerId.Value.CompareTo((string)li.CustomerId) != 0) || (li.IsSim != this.IsSim)) ? 1 : 0;
+                return ((string.Compare(CustomerId.Value, (string)li.CustomerId) != 0) || (li.IsSim != this.IsSim)) ? 1 : 0;
             }
             // Any non-LogOnInfo argument, including null, compares as different.
             return 1;
@@ -870,6 +870,12 @@ namespace QuadaRo.Domain.OX.Managed
                     // The empty state is captured before the store so that HasValue is raised
                     // once, after Value, on the first non-null assignment.
                     bool isNull = !HasValue;
+                    // The replaced value is unhooked, so its later edits no longer reach this
+                    // property.
+                    if (_data is INotifyPropertyChanged)
+                    {
+                        (_data as INotifyPropertyChanged).PropertyChanged -= new PropertyChangedEventHandler(OnPropertyChange);
+                    }
                     _data = value;
                     // If the new value itself notifies, its internal changes are re-raised as this
                     // property's Value, so nested edits reach the owning model.
@@ -1260,6 +1266,9 @@ namespace QuadaRo.Domain.OX.Managed
         {
             if (_list != null)
             {
+                // The items are unhooked so that they no longer raise Value on this collection.
+                foreach (T item in _list)
+                    item.PropertyChanged -= OnPropertyChanged;
                 _list.Clear();
                 // This raises HasValue even inside a batch, and it does not raise Value.
                 RaisePropertyChanged("HasValue");

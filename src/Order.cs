@@ -528,9 +528,10 @@ namespace QuadaRo.Domain.OX.Managed
         /// Works out the price an order would carry right now from its price setting and the live
         /// quote in MarketData. Off returns the typed value; the auto types read Bid, Ask or Last;
         /// the delta types add an offset. Any price type without a case returns 0, as does a null
-        /// price.
+        /// price. A stop or if-touch price whose delta type refers to itself, or back to the price
+        /// that refers to it (passed as referrer), adds only its offset.
         /// </summary>
-        private double CalculateEffectivePrice(Price price)
+        private double CalculateEffectivePrice(Price price, Price referrer = null)
         {
             if (price == null)
                 return 0;
@@ -660,11 +661,11 @@ namespace QuadaRo.Domain.OX.Managed
                 case AutoPrice.DeltaStop:
                     // DeltaStop is the tick offset added to the stop price. A fixed (Off) stop
                     // adds its typed value. An auto stop adds its own effective price, worked out
-                    // again against the same market data. With no stop set, only the offset is
-                    // left.
+                    // again against the same market data. With no stop set, or a stop that would
+                    // lead back here, only the offset is left.
                     effectivePrice = delta;
 
-                    if (_stopPrice.HasValue)
+                    if (_stopPrice.HasValue && !ReferenceEquals(_stopPrice.Value, price) && !ReferenceEquals(_stopPrice.Value, referrer))
                     {
                         if (_stopPrice.Value.PriceType == AutoPrice.Off)
                         {
@@ -672,7 +673,7 @@ namespace QuadaRo.Domain.OX.Managed
                         }
                         else
                         {
-                            effectivePrice += CalculateEffectivePrice(_stopPrice);
+                            effectivePrice += CalculateEffectivePrice(_stopPrice, price);
                         }
                     }
                     break;
@@ -681,7 +682,7 @@ namespace QuadaRo.Domain.OX.Managed
                     // DeltaLIT does the same as DeltaStop, but against the if-touch price.
                     effectivePrice = delta;
 
-                    if (_iftouchPrice.HasValue)
+                    if (_iftouchPrice.HasValue && !ReferenceEquals(_iftouchPrice.Value, price) && !ReferenceEquals(_iftouchPrice.Value, referrer))
                     {
                         if (_iftouchPrice.Value.PriceType == AutoPrice.Off)
                         {
@@ -689,7 +690,7 @@ namespace QuadaRo.Domain.OX.Managed
                         }
                         else
                         {
-                            effectivePrice += CalculateEffectivePrice(_iftouchPrice);
+                            effectivePrice += CalculateEffectivePrice(_iftouchPrice, price);
                         }
                     }
                     break;
@@ -740,7 +741,7 @@ namespace QuadaRo.Domain.OX.Managed
                     // the stop or if-touch price.
                     effectivePrice = price.Value;
 
-                    if (_stopPrice.HasValue)
+                    if (_stopPrice.HasValue && !ReferenceEquals(_stopPrice.Value, price) && !ReferenceEquals(_stopPrice.Value, referrer))
                     {
                         if (_stopPrice.Value.PriceType == AutoPrice.Off)
                         {
@@ -748,7 +749,7 @@ namespace QuadaRo.Domain.OX.Managed
                         }
                         else
                         {
-                            effectivePrice += CalculateEffectivePrice(_stopPrice);
+                            effectivePrice += CalculateEffectivePrice(_stopPrice, price);
                         }
                     }
                     break;
@@ -756,7 +757,7 @@ namespace QuadaRo.Domain.OX.Managed
                 case AutoPrice.DeltaLITD:
                     effectivePrice = price.Value;
 
-                    if (_iftouchPrice.HasValue)
+                    if (_iftouchPrice.HasValue && !ReferenceEquals(_iftouchPrice.Value, price) && !ReferenceEquals(_iftouchPrice.Value, referrer))
                     {
                         if (_iftouchPrice.Value.PriceType == AutoPrice.Off)
                         {
@@ -764,7 +765,7 @@ namespace QuadaRo.Domain.OX.Managed
                         }
                         else
                         {
-                            effectivePrice += CalculateEffectivePrice(_iftouchPrice);
+                            effectivePrice += CalculateEffectivePrice(_iftouchPrice, price);
                         }
                     }
                     break;

@@ -126,6 +126,7 @@ namespace QuadaRo.Domain.OX.Managed.Tests
         [Theory]
         [InlineData(AutoPrice.DeltaStop, AutoPrice.Off, 0, 12.1)]
         [InlineData(AutoPrice.DeltaStop, AutoPrice.Bid, 0, 10.1)]
+        [InlineData(AutoPrice.DeltaStop, AutoPrice.DeltaStop, 0, 0.7)]
         [InlineData(AutoPrice.DeltaLIT, AutoPrice.Off, 1, 12.1)]
         [InlineData(AutoPrice.DeltaLIT, AutoPrice.Ask, 1, 11.1)]
         [InlineData(AutoPrice.DeltaStopD, AutoPrice.Off, 0, 14)]
@@ -152,6 +153,23 @@ namespace QuadaRo.Domain.OX.Managed.Tests
 
             order.StopPrice.Reset();
             Assert.Equal(0, order.EffectiveStopPrice);
+        }
+
+        [Theory]
+        [InlineData(AutoPrice.DeltaStop, AutoPrice.Off, 0.1, 4)]
+        [InlineData(AutoPrice.Off, AutoPrice.DeltaLIT, 2, 0.2)]
+        [InlineData(AutoPrice.DeltaStopD, AutoPrice.Off, 2, 4)]
+        [InlineData(AutoPrice.Off, AutoPrice.DeltaLITD, 2, 4)]
+        [InlineData(AutoPrice.DeltaLIT, AutoPrice.DeltaStop, 0.3, 0.3)]
+        public void StopAndIfTouchPricesThatLeadBackToThemselvesAddOnlyTheirOffset(AutoPrice stopType, AutoPrice ifTouchType, double stop, double ifTouch)
+        {
+            Order order = Quoted(OrderAction.Buy, AutoPrice.Off, 2);
+            order.StopPrice.Value.PriceType = stopType;
+            order.StopPrice.Value.Value = 2;
+            order.IfTouchPrice.Value.PriceType = ifTouchType;
+            order.IfTouchPrice.Value.Value = 4;
+            Assert.Equal(stop, order.EffectiveStopPrice, 9);
+            Assert.Equal(ifTouch, order.EffectiveIfTouchPrice, 9);
         }
 
         [Fact]
